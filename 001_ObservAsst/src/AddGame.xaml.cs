@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using ObservAsst.Classes;
 using ObservAsst.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

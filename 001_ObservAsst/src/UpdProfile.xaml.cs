@@ -1,6 +1,5 @@
 using System;
 
-using PCLStorage;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

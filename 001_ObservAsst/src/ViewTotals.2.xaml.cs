@@ -1,4 +1,3 @@
-using PCLStorage;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -17,6 +17,7 @@ using static Android.Graphics.Bitmap;
 using Android.Graphics;
 using System.Collections.Generic;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ObservAsst.Droid.FilesImplementation))]
 namespace ObservAsst.Droid
 {
     public  class FilesImplementation : IFiles
