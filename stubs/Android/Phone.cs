@@ -141,7 +141,12 @@ namespace Xamarin.Forms.Platform.Android
             var page = TopPage;
             if (verb == "answer")
             {
-                var dialog = dialogs.LastOrDefault() ?? throw new ArgumentException("no alert is open");
+                var dialog = dialogs.LastOrDefault();
+                if (dialog == null)
+                {
+                    Print("no alert is open");
+                    return;
+                }
                 dialogs.Remove(dialog);
                 if (dialog is AlertArguments alert)
                     alert.SetResult(rest == alert.Accept);
@@ -155,8 +160,18 @@ namespace Xamarin.Forms.Platform.Android
                     App.MainPage.Navigation.PopModalAsync();
                 return;
             }
+            if (verb != "tap" && verb != "set" && verb != "pick")
+            {
+                Print("unknown command " + verb);
+                return;
+            }
             var args = rest.Split(new[] { ' ' }, 2);
-            var view = Find(page, args[0]) ?? throw new ArgumentException("no view named " + args[0]);
+            var view = Find(page, args[0]);
+            if (view == null)
+            {
+                Print("no view named " + args[0]);
+                return;
+            }
             string value = args.Length > 1 ? args[1] : "";
             switch (verb)
             {
@@ -178,8 +193,6 @@ namespace Xamarin.Forms.Platform.Android
                 case "pick":
                     ((ListView)view).NotifyRowTapped(int.Parse(value), null);
                     break;
-                default:
-                    throw new ArgumentException("unknown command " + verb);
             }
         }
 
