@@ -140,7 +140,6 @@ namespace ObservAsst
             for (int i = 0; i < Profile.ThisNcnu; i++)
             {
                 Profile.cu[Profile.ThisNum++] = Profile.cnu[i];
-                Profile.ThisNum++;
             }
             // Sorting must run after every add or removal so the list follows the order of the
             // umpire types in cpt.

@@ -164,17 +164,23 @@ namespace ObservAsst
             LinkScore("Behind");
         }
 
-        // AddIdentify and ViewComments take this page's place and set ThisCommCh when they close.
+        // AddIdentify and ViewComments take this page's place and set ThisCommCh when they close;
+        // a closed page navigates no more, so the main page's navigation opens them.
         async void BtnIdentifyclicked(object sender, EventArgs e)
         {
-            await Navigation.PopModalAsync();
-            await Navigation.PushModalAsync(new AddIdentify());
+            await ReplaceWith(new AddIdentify());
         }
 
         async void BtnViewclicked(object sender, EventArgs e)
         {
-            await Navigation.PopModalAsync();
-            await Navigation.PushModalAsync(new ViewComments());
+            await ReplaceWith(new ViewComments());
+        }
+
+        private async System.Threading.Tasks.Task ReplaceWith(Page page)
+        {
+            INavigation navigation = Application.Current.MainPage.Navigation;
+            await navigation.PopModalAsync();
+            await navigation.PushModalAsync(page);
         }
 
         void BtnSubstclicked(object sender, EventArgs e)

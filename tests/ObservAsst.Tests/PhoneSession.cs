@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
 
@@ -27,8 +28,14 @@ namespace ObservAsst.Tests
 
         public string Observations => Path.Combine(Phone, "Documents", "Observations");
 
+        // A new process: the app's static state starts afresh.
         public void Restart()
         {
+            foreach (var type in typeof(Profile).Assembly.GetTypes().Where(t => t.Namespace?.StartsWith("ObservAsst") == true))
+                foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                    field.SetValue(null, field.GetValue(null) is Array array
+                        ? Array.CreateInstance(array.GetType().GetElementType(), Enumerable.Range(0, array.Rank).Select(array.GetLength).ToArray())
+                        : null);
             Launcher.Launcher.Start(Phone, OneDrive);
             Screen = Xamarin.Forms.Platform.Android.Phone.Execute("show");
         }
