@@ -1209,8 +1209,6 @@ namespace ObservAsst
                 Comment = ar[9]
             };
             Profile.ThisNca = Profile.ThisNca + 1;
-            // Points are not recalculated while replaying; the constructor shows the saved P only
-            // until the next AddScore recomputes it.
             switch (Profile.ca[Profile.ThisNca - 1].CommentTypeAbbrev)
             {
                 case "ahg":
@@ -1274,6 +1272,9 @@ namespace ObservAsst
                     }
                     break;
             }
+            // Points follow the replayed goals and behinds, as AddScore computes them.
+            Profile.CScore[0].P = Profile.CScore[0].G * 6 + Profile.CScore[0].B;
+            Profile.CScore[1].P = Profile.CScore[1].G * 6 + Profile.CScore[1].B;
         }
         /// <summary>
         /// Parses "goals-behinds-points", for example "3-4-22" gives 3, 4 and 22; values are parsed

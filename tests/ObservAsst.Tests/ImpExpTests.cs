@@ -28,10 +28,10 @@ namespace ObservAsst.Tests
             var screen = phone.Do("answer Ok", "tap btnImpExp", "wait 1.2");
             Assert.Contains("Ready For Import {Black} | 2026-12-19 14.10 - North Town V East Vale - U18 Boys at Town Park {Green}", screen);
             Assert.Contains("btnImportGM Button", screen);
-            Assert.DoesNotContain("btnDelete", screen);
+            Assert.DoesNotContain("btnDelete", phone.Screen);
             screen = phone.Do("tap btnImportGM", "wait 3");
             Assert.Contains("Imported {Black} | 2026-12-19 14.10 - North Town V East Vale - U18 Boys at Town Park {Red}", screen);
-            Assert.DoesNotContain("btnImportGM", screen);
+            Assert.DoesNotContain("btnImportGM", phone.Screen);
             Assert.Equal(4, phone.Files(Path.Combine(phone.Observations, "Export")).Length);
             string metadata = Path.Combine(OneDriveFolder(phone, "Export"), "ToDroid Metadata.txt");
             File.WriteAllText(metadata, File.ReadAllText(metadata).Replace("Northern Football League", "Eastern League"));

@@ -113,7 +113,8 @@ namespace ObservAsst.Tests
             string metadata = File.ReadAllText(Path.Combine(phone.Observations, "Export", "ToDroid Metadata.txt"));
             Assert.Contains("'Quarter','Q','4','Umpire','Club Games','','Standalone Version','15'", metadata);
             Assert.Contains("lblLeague Label \"Club Games\"", phone.Do("tap RefreshB2"));
-            var screen = phone.Do("tap SettingsB1", "set swSAlone on", "tap CancelB1", "wait 1.2", "tap RefreshB2");
+            phone.Do("tap SettingsB1", "set swSAlone on", "tap CancelB1", "wait 1.2", "tap RefreshB2");
+            var screen = phone.Screen;
             Assert.Equal("SAlone", File.ReadAllText(Path.Combine(phone.Observations, "SAloneDefault.txt")).Trim());
             Assert.DoesNotContain("btnImpExp", screen);
             Assert.DoesNotContain("PhoneB1", screen);

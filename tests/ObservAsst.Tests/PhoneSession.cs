@@ -40,11 +40,13 @@ namespace ObservAsst.Tests
             Screen = Xamarin.Forms.Platform.Android.Phone.Execute("show");
         }
 
+        // What all the commands printed; Screen keeps the last one's.
         public string Do(params string[] commands)
         {
+            string printed = "";
             foreach (var command in commands)
-                Screen = Xamarin.Forms.Platform.Android.Phone.Execute(command);
-            return Screen;
+                printed += Screen = Xamarin.Forms.Platform.Android.Phone.Execute(command);
+            return printed;
         }
 
         // The row of a list on the screen whose text holds the given text.
