@@ -69,6 +69,11 @@ namespace Xamarin.Forms.Platform.Android
 
         internal static void Show(Application application)
         {
+            if (App != null)
+            {
+                MessagingCenter.Unsubscribe<Page, AlertArguments>(App, Page.AlertSignalName);
+                MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(App, Page.ActionSheetSignalName);
+            }
             App = application;
             application.NavigationProxy.Inner = new Navigation();
             MessagingCenter.Subscribe<Page, AlertArguments>(application, Page.AlertSignalName, (p, a) => dialogs.Add(a));
