@@ -327,7 +327,6 @@ namespace Android.Graphics
         public sealed class CompressFormat
         {
             public static readonly CompressFormat Png = new CompressFormat(SKEncodedImageFormat.Png);
-            public static readonly CompressFormat Jpeg = new CompressFormat(SKEncodedImageFormat.Jpeg);
 
             internal SKEncodedImageFormat Format { get; }
 
