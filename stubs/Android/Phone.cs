@@ -78,8 +78,7 @@ namespace Xamarin.Forms.Platform.Android
             application.NavigationProxy.Inner = new Navigation();
             MessagingCenter.Subscribe<Page, AlertArguments>(application, Page.AlertSignalName, (p, a) => dialogs.Add(a));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(application, Page.ActionSheetSignalName, (p, a) => dialogs.Add(a));
-            Enable(application.MainPage);
-            application.MainPage.Layout(new Rectangle(0, 0, ScreenWidth, ScreenHeight));
+            Display(application.MainPage);
         }
 
         // Runs the app's start on the UI thread, as Android does.
@@ -219,8 +218,7 @@ namespace Xamarin.Forms.Platform.Android
         static string Render()
         {
             var page = TopPage;
-            Enable(page);
-            page.Layout(new Rectangle(0, 0, ScreenWidth, ScreenHeight));
+            Display(page);
             var text = new StringBuilder();
             lock (printed)
             {
@@ -265,6 +263,13 @@ namespace Xamarin.Forms.Platform.Android
         static string ColourName(Color colour) =>
             typeof(Color).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(Color) && (Color)f.GetValue(null) == colour)
                 .Select(f => f.Name).FirstOrDefault() ?? colour.ToHex();
+
+        // A page on the screen: its views are on the platform and laid out at the phone's size.
+        static void Display(Page page)
+        {
+            Enable(page);
+            page.Layout(new Rectangle(0, 0, ScreenWidth, ScreenHeight));
+        }
 
         static void Enable(Element element)
         {
@@ -326,8 +331,7 @@ namespace Xamarin.Forms.Platform.Android
             public Task PushModalAsync(Page page, bool animated)
             {
                 modals.Add(page);
-                Enable(page);
-                page.Layout(new Rectangle(0, 0, ScreenWidth, ScreenHeight));
+                Display(page);
                 return Task.CompletedTask;
             }
 
