@@ -178,7 +178,7 @@ namespace ObservAsst
                         // Remaining countdown is the saved target time minus now, and can already
                         // be negative if it expired while away.
                         TimeSpan timeSpace = Profile.ThisTOTime - DateTime.Now;
-                        lblTimeon.Text = timeSpace.ToString(@"mm\:ss");
+                        lblTimeon.Text = (timeSpace < TimeSpan.Zero ? "-" : "") + timeSpace.ToString(@"mm\:ss");
                         if (Profile.ThisTimeStopped)
                         {
                             btnTimeon.Text = "Time On";
@@ -313,11 +313,8 @@ namespace ObservAsst
                     }); 
                 }
             }
-            // This block repeats earlier settings and replaces the period and time labels with the
-            // plain Profile values.
+            // This block repeats earlier settings.
             lblTitle.Text = (Profile.ThisDate + " - " + Profile.ThisTime + " \n" + Profile.ThisGrade + " : " + Profile.ThisHome + " V " + Profile.ThisAway + "\nat " + Profile.ThisGround);
-            lblQtr.Text = (Profile.ThisPeriodNameAbbrev + " " + Profile.ThisPeriod.ToString());
-            lblTime.Text = Profile.ThisCTime;
             lblHome1.Text = Profile.ThisHome;
             lblAway1.Text = Profile.ThisAway;
             if (Profile.ThisScore)
@@ -479,7 +476,7 @@ namespace ObservAsst
                         else
                         if (zw == "away" && zx == "Behind")
                         {
-                            AddScore("aab", "Add Home Behind", Profile.ThisAway + " Behind");
+                            AddScore("aab", "Add Away Behind", Profile.ThisAway + " Behind");
                             DependencyService.Get<IFiles>().ShortAlert("Behind Added to " + Profile.ThisAway);
                         }
                     }
@@ -556,12 +553,15 @@ namespace ObservAsst
                 btnTimeon.Text = "Time Off";
                 string timeon = lblTimeon.Text;
                 int i = timeon.IndexOf(":");
-                // A label such as "-01:20" parses to -1 minute and 20 seconds, giving -40 seconds
-                // rather than -80.
+                // A label such as "-01:20" is -1 minute and -20 seconds.
                 string newtimemin = timeon.Substring(0, i);
                 string newtimesec = timeon.Substring(i + 1);
                 int newtimeminx = int.Parse(newtimemin);
                 int newtimesecx = int.Parse(newtimesec);
+                if (newtimemin.StartsWith("-"))
+                {
+                    newtimesecx = -newtimesecx;
+                }
                 DateTime nh1;
                 nh1 = DateTime.Now;
                 nh1 = nh1.AddMinutes(newtimeminx);
@@ -716,6 +716,9 @@ namespace ObservAsst
                     // The period start is kept as a wall-clock time, so elapsed time survives the
                     // screen closing and a manual adjustment can shift it.
                     Profile.ThisOrigTime = x;
+                    // The countdown target is period length after the same start instant used
+                    // for the elapsed clock; set before SaveComments writes it.
+                    Profile.ThisTOTime = x + TimeSpan.FromMinutes(Profile.ThisPeriodTime);
                     // counter for active quarter
                     if (Profile.ThisPeriod == Profile.NumPeriodsPerGame)
                     {
@@ -807,9 +810,6 @@ namespace ObservAsst
                     // separate timer if time also used
                     if (Profile.ThisTimeOn)
                     {
-                        // The countdown target is period length after the same start instant used
-                        // for the elapsed clock.
-                        Profile.ThisTOTime = x + TimeSpan.FromMinutes(Profile.ThisPeriodTime);
                         Device.StartTimer(ts, () =>
                         {
                             // new times to compare currently and original start of hte period
@@ -1172,6 +1172,10 @@ namespace ObservAsst
                 string st3 = st12t.Substring(i4 + 1);
                 int s2m = int.Parse(st2);
                 int s3s = int.Parse(st3);
+                if (st2.StartsWith("-"))
+                {
+                    s3s = -s3s;
+                }
                 DateTime sn;
                 sn = DateTime.Now;
                 sn = sn.AddMinutes(s2m);
@@ -1524,6 +1528,8 @@ namespace ObservAsst
             Profile.ThisCommType = y2.CommentType;
             Profile.ThisComment = y2.Comment;
             Profile.ThisCommTypeAbbrev = y2.CommentTypeAbbrev;
+            Profile.ThisGroupId = y2.GroupId;
+            Profile.ThisGroup = y2.GroupName;
             Navigation.PushModalAsync(new UpdateComment());
             RefreshComments();
         }

@@ -573,7 +573,7 @@ namespace ObservAsst
         /// </summary>
         void RefreshMetaStuffOnly()
         {
-
+            Profile.ThisFileCont = "";
             try
             {
                 Profile.ThisFileCont = DependencyService.Get<IFiles>().ReadTextFile(Profile.ThisDirectoryExport, "ToDroid Metadata.txt");
@@ -618,7 +618,7 @@ namespace ObservAsst
 
         void RefreshStuff()
         {
-
+            Profile.ThisFileCont = "";
             try
             {
                 Profile.ThisFileCont = DependencyService.Get<IFiles>().ReadTextFile(Profile.ThisDirectoryExport, "ToDroid Metadata.txt");

@@ -306,9 +306,9 @@ namespace ObservAsst
                 {
                     Profile.ThisScore = false;
                     swScore.IsToggled = false;
-                    // Link can only be changed while scoring is on.
+                    // Link and Comments can only be changed while scoring is on.
                     swLink.IsEnabled = false;
-
+                    swComm.IsEnabled = false;
                 }
             }
             // On first use no umpire file is read, and the umpire array keeps whatever it already
@@ -617,7 +617,7 @@ namespace ObservAsst
         /// </summary>
         void RefreshStuff()
         {
-            
+            Profile.ThisFileCont = "";
             try
             {
                

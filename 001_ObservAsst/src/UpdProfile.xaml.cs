@@ -85,6 +85,7 @@ namespace ObservAsst
                 s = Profile.ThisGameFileOut;
                 tt = Profile.ThisDirectoryMain;
                 DependencyService.Get<IFiles>().WriteTextFile(tt + @"/" + "Observations", @"Profile.txt", Profile.ThisFileCont);
+                Profile.OneDriveId = ODId.Text;
             }
             catch(Exception ex)
             {

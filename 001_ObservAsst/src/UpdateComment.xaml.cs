@@ -82,10 +82,11 @@ namespace ObservAsst {
 			for (i = 0; i < Profile.ThisNca; i++) {
 				if (Profile.ThisCommentId == Profile.ca[i].CommentId) {
 					// Shifts the later comments down one slot so ca stays contiguous up to
-					// ThisNca. The old last slot keeps a duplicate reference, but it lies beyond
-					// the new count.
+					// ThisNca, each taking its new position + 1 as id, as new ids are made. The old
+					// last slot keeps a duplicate reference, but it lies beyond the new count.
 					for (j = i; j < Profile.ThisNca - 1; j++) {
 						Profile.ca[j] = Profile.ca[j + 1];
+						Profile.ca[j].CommentId = j + 1;
 					}
 					Profile.ThisNca--;
 					DependencyService.Get<Interfaces.IFiles>().ShortAlert("Comment deleted");

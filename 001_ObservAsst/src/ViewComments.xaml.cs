@@ -70,6 +70,8 @@ namespace ObservAsst
             Profile.ThisCommType = it.CommentType;
             Profile.ThisCommTypeAbbrev = it.CommentTypeAbbrev;
             Profile.ThisComment = it.Comment;
+            Profile.ThisGroupId = it.GroupId;
+            Profile.ThisGroup = it.GroupName;
             Navigation.PushModalAsync(new UpdateComment());
             // PushModalAsync is not awaited, so this refresh runs before the edit page closes. It
             // does not pick up that page's changes; Refresh has to be pressed for those.

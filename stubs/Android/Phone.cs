@@ -176,6 +176,11 @@ namespace Xamarin.Forms.Platform.Android
                 Print("no view named " + args[0]);
                 return;
             }
+            if (!view.IsEnabled)
+            {
+                Print(args[0] + " is disabled");
+                return;
+            }
             string value = args.Length > 1 ? args[1] : "";
             switch (verb)
             {
@@ -195,7 +200,11 @@ namespace Xamarin.Forms.Platform.Android
                         ((InputView)view).GetType().GetProperty("Text").SetValue(view, value);
                     break;
                 case "pick":
-                    ((ListView)view).NotifyRowTapped(int.Parse(value), null);
+                    var rows = ((ListView)view).ItemsSource?.Cast<object>().Count() ?? 0;
+                    if (!int.TryParse(value, out int row) || row < 0 || row >= rows)
+                        Print("no row " + value + " in " + args[0]);
+                    else
+                        ((ListView)view).NotifyRowTapped(row, null);
                     break;
             }
         }

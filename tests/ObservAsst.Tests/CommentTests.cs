@@ -27,8 +27,8 @@ namespace ObservAsst.Tests
             phone.Do("pick PCommList 0", "set XComment Needs work on bounce height");
             screen = phone.Do("tap BtnSave", "wait 0.7");
             Assert.Contains("lblWho Label \"Alex Field Comments\"", screen);
-            Assert.Contains("0: 0 |  | Weakness {Red} | Bounce {Navy} | Needs work on bounce height", screen);
-            Assert.Contains("'1001','101','0','','Weakness','w','5','Bounce','Needs work on bounce height'", GameTests.Observations(phone));
+            Assert.Contains("0: 0 | 00:00 | Weakness {Red} | Bounce {Navy} | Needs work on bounce height", screen);
+            Assert.Contains("'1001','101','0','00:00','Weakness','w','5','Bounce','Needs work on bounce height'", GameTests.Observations(phone));
         }
 
         [Fact]
@@ -48,6 +48,7 @@ namespace ObservAsst.Tests
             Assert.Contains("lblHG Label \"1\"", screen);
             Assert.Contains("lblAB Label \"1\"", screen);
             phone.Do("tap btnStart", "tap btnStart", "tap btnStart", "tap btnStart");
+            Assert.Contains("'Add Away Behind','aab'", GameTests.Observations(phone));
             phone.Pick("UmpList", "Chris Goal");
             screen = phone.Do("tap BtnGoal", "wait 0.7");
             Assert.Contains("toast: Goal Added to East Vale", screen);
@@ -73,7 +74,7 @@ namespace ObservAsst.Tests
             string saved = GameTests.Observations(phone);
             Assert.Contains("New Umpires\r\n1\r\n'-1','Nora New','0499 000 111','','nora@example.com'", saved);
             Assert.Contains("Umpires Removed\r\n2\r\n'101'\r\n'105'", saved);
-            Assert.Contains("'1','1001','-1','0','','Good','g','1','Positioning','Good positioning'", saved);
+            Assert.Contains("'1','1001','-1','0','00:00','Good','g','1','Positioning','Good positioning'", saved);
         }
 
         [Fact]
@@ -110,18 +111,29 @@ namespace ObservAsst.Tests
         {
             var phone = GameTests.OpenGame();
             Comment(phone, "Alex Field", "BtnQ1", "BtnInternal", 0);
+            Comment(phone, "Dana Goal", "BtnQ2", "BtnGood", 0);
             Comment(phone, "Alex Field", "BtnQ2", "BtnGood", 0);
+            // Updated from the game's list and from View Comments, each keeps its own group.
+            phone.Pick("CommList", "Note on positioning");
+            phone.Do("set XComment Note on position", "set CPeriod 2", "tap btnUpdate");
+            phone.Pick("UmpList", "Alex Field");
+            phone.Do("tap BtnView", "set chkInt on");
             phone.Pick("CommList", "Good decision making");
-            phone.Do("set XComment Very good decisions", "set CPeriod 2", "tap btnUpdate");
+            var screen = phone.Do("set XComment Very good decisions", "tap btnUpdate", "tap btnRefresh");
+            Assert.Contains("2 | 00:00 | Internal {Red} | Positioning {Navy} | Note on position", screen);
+            Assert.Contains("Good {Red} | Decision Making {Navy} | Very good decisions", screen);
+            phone.Pick("CommList", "Note on position");
+            phone.Do("tap btnDelete", "tap BtnClose", "wait 0.7");
+            // After the delete the next comment takes an id of its own, so Move acts on it alone.
+            Comment(phone, "Alex Field", "BtnQ1", "BtnInternal", 0);
             phone.Pick("CommList", "Note on positioning");
             phone.Do("tap btnMove");
             Assert.Contains("toast: Comment Moved to Bob O'Bound", phone.Pick("UmpList", "Bob O'Bound"));
-            phone.Pick("UmpList", "Alex Field");
-            Assert.Contains("0: 2 |  | Good {Red} | Decision Making {Navy} | Very good decisions", phone.Do("tap BtnView"));
-            phone.Pick("CommList", "Very good decisions");
-            phone.Do("tap btnDelete", "tap BtnClose", "wait 0.7");
+            phone.Do("tap btnClose");
             string saved = GameTests.Observations(phone);
-            Assert.Contains("Game Comments\r\n1\r\n'1','1001','102','0','','Internal','z','1','Positioning','Note on positioning'", saved);
+            Assert.Contains("Game Comments\r\n3\r\n'1','1001','104',", saved);
+            Assert.Contains("'2','1001','101','0','00:00','Good','g','2','Decision Making','Very good decisions'", saved);
+            Assert.Contains("'3','1001','102','0','00:00','Internal','z','1','Positioning','Note on positioning'", saved);
         }
     }
 }

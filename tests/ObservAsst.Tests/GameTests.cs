@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using SkiaSharp;
 using Xunit;
 
@@ -34,6 +35,7 @@ namespace ObservAsst.Tests
             phone.Pick("GameList1", "North Town");
             Assert.Contains("lblAG Label \"1\"", phone.Screen);
             Assert.Contains("lblAP Label \"6\"", phone.Screen);
+            Assert.Contains("lblQtr Label \"Q1 Ended\"", phone.Screen);
             Assert.Contains("btnStart Button \"For Next Q\"", phone.Screen);
         }
 
@@ -46,7 +48,7 @@ namespace ObservAsst.Tests
             string frozen = screen.Split('\n').First(l => l.StartsWith("lblTimeon"));
             Assert.Contains(frozen, phone.Do("wait 1.2"));
             Assert.Contains("btnTimeon Button \"Time Off\"", phone.Do("tap btnTimeon"));
-            Assert.Contains("alert: Alert: Invalid time given 'mm.ss'", phone.Do("set Adj 5x", "tap btnAdj"));
+            Assert.Contains("alert: Alert: Invalid time given 'mm.ss'", phone.Do("tap btnAdj"));
             screen = phone.Do("answer OK", "set Adj 19.58", "tap btnAdj", "wait 2.5");
             Assert.Contains("tone: CdmaAlertCallGuard", screen);
             Assert.Contains("lblTime Label \"20:0", screen);
@@ -140,15 +142,23 @@ namespace ObservAsst.Tests
         public void BackSavesAndReopeningResumesARunningPeriod()
         {
             var phone = OpenGame();
-            phone.Do("tap btnStart", "tap lblHAB", "wait 1.2", "back");
-            Assert.Contains("Quarter Running\r\n'Y'", Observations(phone));
+            phone.Do("tap btnStart", "wait 1.2");
+            // Closed without Close or Back: the start's own save holds the countdown's target.
             phone.Restart();
-            phone.Pick("GameList1", "North Town");
-            var screen = phone.Do("wait 1");
-            Assert.Contains("btnStart Button \"to End Quarter\"", screen);
-            Assert.Contains("lblQtr Label \"Q 1\"", screen);
-            Assert.Contains("lblHB Label \"1\"", screen);
+            var screen = phone.Pick("GameList1", "North Town");
+            Assert.Contains("lblQtr Label \"Q1\"", screen);
             Assert.Matches("lblTime Label \"00:0[1-9]\"", screen);
+            Assert.Matches("lblTimeon Label \"19:5[0-9]\"", screen);
+            phone.Do("tap lblHAB", "tap btnTimeon", "back");
+            Assert.Contains("Quarter Running\r\n'Y'", Observations(phone));
+            // A countdown stopped past zero carries on from there.
+            File.WriteAllText(Path.Combine(phone.Observations, "Import", Observed), Regex.Replace(Observations(phone), "'STOPPED','[^']*'", "'STOPPED','-00:03'"));
+            phone.Restart();
+            Assert.Contains("lblTimeon Label \"-00:03\"", phone.Pick("GameList1", "North Town"));
+            screen = phone.Do("tap btnTimeon", "wait 1.5");
+            Assert.Matches("lblTimeon Label \"-00:0[45]\"", screen);
+            Assert.Contains("btnStart Button \"to End Quarter\"", screen);
+            Assert.Contains("lblHB Label \"1\"", screen);
         }
     }
 }

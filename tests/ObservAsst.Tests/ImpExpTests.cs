@@ -25,16 +25,20 @@ namespace ObservAsst.Tests
         public void ReloadStatusThenImportGamesAndMetadata()
         {
             var phone = new PhoneSession();
+            string metadata = Path.Combine(OneDriveFolder(phone, "Export"), "ToDroid Metadata.txt");
+            string text = File.ReadAllText(metadata);
+            File.Delete(metadata);
             var screen = phone.Do("answer Ok", "tap btnImpExp", "wait 1.2");
             Assert.Contains("Ready For Import {Black} | 2026-12-19 14.10 - North Town V East Vale - U18 Boys at Town Park {Green}", screen);
             Assert.Contains("btnImportGM Button", screen);
             Assert.DoesNotContain("btnDelete", phone.Screen);
+            Assert.Contains("alert: Alert: Metadata.txt is empty - about to crash [Ok]", phone.Do("tap btnImportM", "wait 1.5"));
+            File.WriteAllText(metadata, text);
             screen = phone.Do("tap btnImportGM", "wait 3");
             Assert.Contains("Imported {Black} | 2026-12-19 14.10 - North Town V East Vale - U18 Boys at Town Park {Red}", screen);
             Assert.DoesNotContain("btnImportGM", phone.Screen);
             Assert.Equal(4, phone.Files(Path.Combine(phone.Observations, "Export")).Length);
-            string metadata = Path.Combine(OneDriveFolder(phone, "Export"), "ToDroid Metadata.txt");
-            File.WriteAllText(metadata, File.ReadAllText(metadata).Replace("Northern Football League", "Eastern League"));
+            File.WriteAllText(metadata, text.Replace("Northern Football League", "Eastern League"));
             Assert.Contains("toast: Metadata and Umpires Refreshed", phone.Do("tap btnImportM", "wait 1.5"));
             Assert.Contains("Label1 Label \"Import / Export Status Refreshed\"", phone.Do("tap btnRefresh"));
             Assert.Contains("lblLeague Label \"Eastern League\"", phone.Do("tap btnCancel", "wait 0.7"));

@@ -13,8 +13,10 @@ namespace ObservAsst.Tests
             var phone = new PhoneSession();
             Assert.Contains("alert: Alert: Metadata.txt is empty", phone.Screen);
             Assert.True(Directory.Exists(Path.Combine(phone.Observations, "Import")));
+            Assert.Contains("alert: Alert: Metadata.txt is empty - about to crash [Ok]", phone.Do("tap RefreshB2"));
             var screen = phone.Import();
             Assert.Contains("North Town V East Vale - U18 Boys at Town Park", screen);
+            Assert.Contains("no row 2 in GameList1", phone.Do("pick GameList1 2"));
             Assert.Contains("West Hill V South Bay - Seniors at Bay Oval", screen);
             Assert.Contains("lblLeague Label \"Northern Football League\"", screen);
             phone.Restart();
@@ -35,6 +37,8 @@ namespace ObservAsst.Tests
             Assert.Contains("swScore Switch \"off\"", phone.Screen);
             Assert.Contains("swTimeon Switch \"off\"", phone.Screen);
             Assert.Contains("swLink Switch \"on\" (disabled)", phone.Screen);
+            Assert.Contains("swComm Switch \"on\" (disabled)", phone.Screen);
+            Assert.Contains("swComm is disabled", phone.Do("set swComm off"));
         }
 
         [Fact]
@@ -70,13 +74,12 @@ namespace ObservAsst.Tests
         public void ProfileIdIsSavedReadBackAndPutOnTheClipboard()
         {
             var phone = new PhoneSession();
-            phone.Do("answer Ok", "tap ProfileB1", "set ODId observer@example.com", "tap BtnSave");
+            phone.Do("answer Ok", "tap ProfileB1", "set ODId observer@example.com", "tap BtnSave", "tap ImportB1");
+            var clipboard = (Android.Content.ClipboardManager)ObservAsst.Droid.DroidProfile.ThisThis.GetSystemService(Android.Content.Context.ClipboardService);
+            Assert.Equal("observer@example.com", clipboard.PrimaryClip.Text);
             Assert.Equal("OneDrivId='observer@example.com'", File.ReadAllText(Path.Combine(phone.Observations, "Profile.txt")).Trim());
             phone.Restart();
             Assert.Contains("ODId Editor \"observer@example.com\"", phone.Do("tap ProfileB1"));
-            phone.Do("tap BtnCancel", "tap ImportB1");
-            var clipboard = (Android.Content.ClipboardManager)ObservAsst.Droid.DroidProfile.ThisThis.GetSystemService(Android.Content.Context.ClipboardService);
-            Assert.Equal("observer@example.com", clipboard.PrimaryClip.Text);
         }
 
         [Fact]
