@@ -148,7 +148,10 @@ namespace Android.Content
 
     public class ClipboardManager : Java.Lang.Object
     {
-        public ClipData PrimaryClip { get; set; }
+        ClipData clip;
+
+        // Another app would paste what is copied; the phone prints it.
+        public ClipData PrimaryClip { get => clip; set { clip = value; Phone.Print("clipboard: " + value.Text); } }
     }
 
     public class Intent : Java.Lang.Object

@@ -74,9 +74,7 @@ namespace ObservAsst.Tests
         public void ProfileIdIsSavedReadBackAndPutOnTheClipboard()
         {
             var phone = new PhoneSession();
-            phone.Do("answer Ok", "tap ProfileB1", "set ODId observer@example.com", "tap BtnSave", "tap ImportB1");
-            var clipboard = (Android.Content.ClipboardManager)ObservAsst.Droid.DroidProfile.ThisThis.GetSystemService(Android.Content.Context.ClipboardService);
-            Assert.Equal("observer@example.com", clipboard.PrimaryClip.Text);
+            Assert.Contains("clipboard: observer@example.com", phone.Do("answer Ok", "tap ProfileB1", "set ODId observer@example.com", "tap BtnSave", "tap ImportB1"));
             Assert.Equal("OneDrivId='observer@example.com'", File.ReadAllText(Path.Combine(phone.Observations, "Profile.txt")).Trim());
             phone.Restart();
             Assert.Contains("ODId Editor \"observer@example.com\"", phone.Do("tap ProfileB1"));
