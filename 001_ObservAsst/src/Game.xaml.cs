@@ -543,6 +543,27 @@ namespace ObservAsst
             Navigation.PushModalAsync(new WhenObs());
         }
         /// <summary>
+        /// The target time of a countdown that shows "mm:ss" from now, or "-mm:ss" once past zero.
+        /// </summary>
+        private static DateTime CountdownTarget(string timeon)
+        {
+            int i = timeon.IndexOf(":");
+            // A label such as "-01:20" is -1 minute and -20 seconds.
+            string newtimemin = timeon.Substring(0, i);
+            string newtimesec = timeon.Substring(i + 1);
+            int newtimeminx = int.Parse(newtimemin);
+            int newtimesecx = int.Parse(newtimesec);
+            if (newtimemin.StartsWith("-"))
+            {
+                newtimesecx = -newtimesecx;
+            }
+            DateTime nh1;
+            nh1 = DateTime.Now;
+            nh1 = nh1.AddMinutes(newtimeminx);
+            nh1 = nh1.AddSeconds(newtimesecx);
+            return nh1;
+        }
+        /// <summary>
         /// Toggles the countdown. Resuming parses the "mm:ss" shown on the label back into a new
         /// target time, so the label must hold that format when time is off.
         /// </summary>
@@ -551,22 +572,7 @@ namespace ObservAsst
             if (Profile.ThisTimeStopped)
             {
                 btnTimeon.Text = "Time Off";
-                string timeon = lblTimeon.Text;
-                int i = timeon.IndexOf(":");
-                // A label such as "-01:20" is -1 minute and -20 seconds.
-                string newtimemin = timeon.Substring(0, i);
-                string newtimesec = timeon.Substring(i + 1);
-                int newtimeminx = int.Parse(newtimemin);
-                int newtimesecx = int.Parse(newtimesec);
-                if (newtimemin.StartsWith("-"))
-                {
-                    newtimesecx = -newtimesecx;
-                }
-                DateTime nh1;
-                nh1 = DateTime.Now;
-                nh1 = nh1.AddMinutes(newtimeminx);
-                nh1 = nh1.AddSeconds(newtimesecx);
-                Profile.ThisTOTime = nh1;
+                Profile.ThisTOTime = CountdownTarget(lblTimeon.Text);
                 Profile.ThisTimeStopped = false;
                 btnTimeon.BackgroundColor = Color.LightGreen;
                 btnTimeon.TextColor = Color.Navy;
@@ -1165,22 +1171,7 @@ namespace ObservAsst
             // now; a running one was saved as an absolute target time.
             if (ar[0] == "STOPPED")
             {
-                string st12t = ar[1];
-                int i4;
-                i4 = st12t.IndexOf(":");
-                string st2 = st12t.Substring(0, i4);
-                string st3 = st12t.Substring(i4 + 1);
-                int s2m = int.Parse(st2);
-                int s3s = int.Parse(st3);
-                if (st2.StartsWith("-"))
-                {
-                    s3s = -s3s;
-                }
-                DateTime sn;
-                sn = DateTime.Now;
-                sn = sn.AddMinutes(s2m);
-                sn = sn.AddSeconds(s3s);
-                Profile.ThisTOTime = sn;
+                Profile.ThisTOTime = CountdownTarget(ar[1]);
                 Profile.ThisTimeStopped = true;
             }
             else
