@@ -68,9 +68,13 @@ namespace ObservAsst
                 }
             }
 
-            // Throws FormatException unless the text is exactly two-digit hour, colon, two-digit
-            // minute, so "2:10" or "14:10 " fails and the game is not added.
-            TFrTime = DateTime.ParseExact(Tx2, "HH:mm", CultureInfo.InvariantCulture);
+            // Only a two-digit hour, colon, two-digit minute is accepted, so "2:10" or "14:10 " is
+            // rejected and the game is not added.
+            if (!DateTime.TryParseExact(Tx2, "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out TFrTime))
+            {
+                DisplayAlert("Alert", "Invalid time given 'hh.mm'", "OK");
+                return;
+            }
             // Stored as 12-hour time: "14:10" becomes "2:10 PM".
             ATime = TFrTime.ToString("h:mm tt");
 

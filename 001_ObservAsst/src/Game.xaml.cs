@@ -1086,7 +1086,7 @@ namespace ObservAsst
             });
         }
         /// <summary>
-        /// Parses the saved comments file written by SaveComments. Lines become ';'-separated
+        /// Parses the saved comments file written by SaveComments. Its CRLF-separated lines are the
         /// items: a title, then a count, then that many records per section, in this fixed order:
         /// new umpires, removed, added, identification, comments, then the scalar state.
         /// </summary>
@@ -1104,7 +1104,8 @@ namespace ObservAsst
             int i;
             int js;
             string more;
-            string[] split = Regex.Split(Profile.ThisFileCont.Replace(replacement, ";"), ";");
+            // Split on CRLF alone, so a ';' or a line break typed in a comment stays in its record.
+            string[] split = Regex.Split(Profile.ThisFileCont, replacement);
             js = 1;
             // split[0] is the first title, so the first count is at index 1; each following count
             // sits two past the last record (skipping a title).
@@ -1273,16 +1274,17 @@ namespace ObservAsst
         }
         /// <summary>
         /// Parses "goals-behinds-points", for example "3-4-22" gives 3, 4 and 22; values are parsed
-        /// as short, so each must fit in 16 bits.
+        /// as short, so each must fit in 16 bits. A removal can leave a value negative, as in
+        /// "-1-0--6", so each separator is looked for after the value's first character.
         /// </summary>
         private void ConvertScore(string s, out int g, out int b, out int p)
         {
             // "0-0-0"
             string yotype = s;
-            int zpd = yotype.IndexOf("-");
+            int zpd = yotype.IndexOf("-", 1);
             g = short.Parse(yotype.Substring(0, zpd));
             yotype = yotype.Substring(zpd + 1);
-            zpd = yotype.IndexOf("-");
+            zpd = yotype.IndexOf("-", 1);
             b = short.Parse(yotype.Substring(0, zpd));
             p = short.Parse(yotype.Substring(zpd + 1));
         }
@@ -1507,12 +1509,16 @@ namespace ObservAsst
             }
         }
         /// <summary>
-        /// Refresh runs right after the modal is pushed, before any edit can happen, so it shows
-        /// the list as it stood before the edit.
+        /// The list is refreshed when the edit page closes, so it shows the edit.
         /// </summary>
         public void ProcessComment(object sender, SelectedItemChangedEventArgs e)
         {
             var y2 = e.SelectedItem as Comments;
+            // Clearing the selection below calls back here with none.
+            if (y2 == null)
+            {
+                return;
+            }
             Profile.ThisCommentId = y2.CommentId;
             Profile.ThisPeriod1 = y2.Period.ToString();
             Profile.ThisCTime1 = y2.CTime;
@@ -1521,8 +1527,11 @@ namespace ObservAsst
             Profile.ThisCommTypeAbbrev = y2.CommentTypeAbbrev;
             Profile.ThisGroupId = y2.GroupId;
             Profile.ThisGroup = y2.GroupName;
-            Navigation.PushModalAsync(new UpdateComment());
-            RefreshComments();
+            var page = new UpdateComment();
+            page.Disappearing += (s, a) => RefreshComments();
+            Navigation.PushModalAsync(page);
+            // Cleared so the same comment can be picked again on return.
+            CommList.SelectedItem = null;
         }
         /// <summary>
         /// Unlike the tapped-umpire list this is oldest first.
@@ -1561,8 +1570,8 @@ namespace ObservAsst
                 for (int i = 0; i < Profile.ThisNcnu; i++)
                 {
                     xl = "'" + Profile.cnu[i].UmpId.ToString();
-                    // Only names and comment text go through FixQuotes; a quote in any other field
-                    // would break the parse on reload.
+                    // Only names, comment text and the when-observed text go through FixQuotes; a
+                    // quote in any other field would break the parse on reload.
                     xl = xl + "','" + (FixQuotes(Profile.cnu[i].UmpName)) + "','" + Profile.cnu[i].UmpPhone1 + "','" + Profile.cnu[i].UmpPhone2;
                     xl = xl + "','" + Profile.cnu[i].UmpEmail + "'" + replacement;
                     yy[i + 2] = xl;
@@ -1608,7 +1617,7 @@ namespace ObservAsst
                 ao = ao + Profile.ThisNca + 2;
                 yy[ao] = "When Observed" + replacement;
                 ao++;
-                yy[ao] = "'" + (Profile.ThisWhenObserved) + "'" + replacement;
+                yy[ao] = "'" + FixQuotes(Profile.ThisWhenObserved) + "'" + replacement;
                 ao++;
                 yy[ao] = "Quarter Running" + replacement;
                 ao++;

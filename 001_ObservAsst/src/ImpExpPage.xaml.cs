@@ -265,8 +265,12 @@ namespace ObservAsst
             }
 
             // This runs even if the user answered No. With ThisNcxx still 0, only the "No games to
-            // export" alert is shown.
+            // export" alert is shown, and no export is waited for.
             ExportGame1();
+            if (Profile.ThisNcxx == 0)
+            {
+                return;
+            }
             Device.StartTimer(TimeSpan.FromMilliseconds(500), () =>
             {
                 if (Profile.ThisMasterReload)

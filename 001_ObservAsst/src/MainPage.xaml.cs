@@ -87,13 +87,13 @@ namespace ObservAsst
                 if ((k >= 0) | (i >= 0))
                 {
                     DisplayAlert("Alert", "First Accept Permissions - Then Restart", "Ok");
+                    ApplyStandaloneMode(s);
                     RestartB1.IsVisible = true;
                     btnImpExp.IsVisible = false;
                     RefreshB2.IsVisible = false;
                     PhoneB1.IsVisible = false;
                     AddGameB1.IsVisible = false;
                     SettingsB1.IsVisible = false;
-                    ApplyStandaloneMode(s);
                     return;
                 }
 
@@ -315,6 +315,7 @@ namespace ObservAsst
             // held.
             if (Profile.ThisFirstTime != "FIRST") {
 
+                Profile.ThisFileCont = "";
                 try
                 {
               
@@ -336,6 +337,7 @@ namespace ObservAsst
             // The order matters. ExtractGameListToPh resets ThisNcg to 0, and ExtractGameListFrPh
             // then appends after those entries. Reversing the calls would overwrite the FrPh
             // games.
+            Profile.ThisNcgx = 0;
             ExtractGameListToPh();
             ExtractGameListFrPh();
             List<Games> l = new List<Games>();

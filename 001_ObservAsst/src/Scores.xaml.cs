@@ -146,14 +146,14 @@ namespace ObservAsst
             Canvas1.HeightRequest = Xamarin.Forms.Application.Current.MainPage.Height * 0.4;
             canvas.Clear();
 
-            var paint = new SKPaint
+            using var paint = new SKPaint
             {
                 Color = SKColors.Black,
                 StrokeWidth = 5,
                 StrokeCap = SKStrokeCap.Round,
                 TextSize = 60,
             };
-            var paintw = new SKPaint
+            using var paintw = new SKPaint
             {
                 Color = SKColors.White,
                 StrokeWidth = 5,
@@ -161,21 +161,21 @@ namespace ObservAsst
                 TextSize = 60,
             };
 
-            var paintb = new SKPaint
+            using var paintb = new SKPaint
             {
                 Color = SKColors.Navy,
                 StrokeWidth = 5,
                   StrokeCap = SKStrokeCap.Round,
                 TextSize = 60,
             };
-            var paintr = new SKPaint
+            using var paintr = new SKPaint
             {
                 Color = SKColors.DarkRed,
                 StrokeWidth = 5,
                StrokeCap = SKStrokeCap.Round,
                 TextSize = 60,
             };
-            var paintg = new SKPaint
+            using var paintg = new SKPaint
             {
                 Color = SKColors.Green,
                 StrokeWidth = 5,

@@ -43,13 +43,18 @@ namespace ObservAsst
 
         async void SaveB1_clicked(object sender, System.EventArgs e)
         {
+            // Both numbers are checked before anything changes, so a bad one leaves the profile
+            // as it was.
+            if (!int.TryParse(XLength.Text, out int periodTime) || !int.TryParse(XNumber.Text, out int numPeriods))
+            {
+                await DisplayAlert("Error", "Invalid number given", "Ok");
+                return;
+            }
             Profile.ThisLeague = XLeague.Text;
             Profile.ThisPeriodName = XPeriod.Text;
             Profile.ThisPeriodNameAbbrev = XAbbrev.Text;
-            // int.Parse throws on empty or non-numeric text; nothing here catches it, so the
-            // profile is left half-updated, with league, period names already assigned.
-            Profile.ThisPeriodTime = int.Parse(XLength.Text);
-            Profile.NumPeriodsPerGame = int.Parse(XNumber.Text);
+            Profile.ThisPeriodTime = periodTime;
+            Profile.NumPeriodsPerGame = numPeriods;
             Profile.ThisEmail = XEmail.Text;
             string crlf = "\r\n";
             // The header counts must match the lines that follow: "Constants" is followed by 4

@@ -102,11 +102,18 @@ namespace ObservAsst
         void ListSelected(object sender, SelectedItemChangedEventArgs e)
         {
             UmpList ux = e.SelectedItem as UmpList;
+            // Clearing the selection below calls back here with none.
+            if (ux == null)
+            {
+                return;
+            }
             Profile.ThisUmp = ux.UmpId;
             Profile.ThisUmpName =ux.UmpName;
             Profile.ThisUmpPhone1 = ux.UmpPhone1;
             Profile.ThisUmpPhone2 = ux.UmpPhone2;
             Navigation.PushModalAsync(new UmpMakeCall());
+            // Cleared so the same person can be picked again on return.
+            UmpList.SelectedItem = null;
         }
     }
 }

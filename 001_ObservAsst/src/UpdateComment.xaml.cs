@@ -55,6 +55,10 @@ namespace ObservAsst {
 
 		async void BtnUpdateclicked(object sender, EventArgs e) {
 
+			if (!int.TryParse(CPeriod.Text, out _)) {
+				await DisplayAlert("Error", "Invalid " + Profile.ThisPeriodName + ", Please provide a number", "Ok");
+				return;
+			}
 			UpdComment();
 			await Navigation.PopModalAsync();
 		}
@@ -63,8 +67,7 @@ namespace ObservAsst {
 			int i;
 			for (i = 0; i < Profile.ThisNca; i++) {
 				if (Profile.ca[i].CommentId == Profile.ThisCommentId) {
-					// CPeriod is a free-text editor, so int.Parse throws on empty or non-numeric
-					// text before any field of the comment is changed.
+					// CPeriod is a free-text editor; the Update button has checked it is a number.
 					Profile.ca[i].Period = int.Parse(CPeriod.Text);
 					Profile.ca[i].CTime = CTime.Text;
 					Profile.ca[i].GroupId = Profile.ThisGroupId;

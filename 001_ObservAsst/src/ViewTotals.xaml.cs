@@ -40,7 +40,7 @@ namespace ObservAsst
                 g4g3.IsVisible = false;
                 g4g4.IsVisible = false;
                 g4g5.IsVisible = false;
-                g4g0.IsVisible = false;
+                g4n0.IsVisible = false;
                 g4nh.IsVisible = false;
                 g4n1.IsVisible = false;
                 g4n2.IsVisible = false;
@@ -109,7 +109,7 @@ namespace ObservAsst
                 g3g3.IsVisible = false;
                 g3g4.IsVisible = false;
                 g3g5.IsVisible = false;
-                g3g0.IsVisible = false;
+                g3n0.IsVisible = false;
                 g3nh.IsVisible = false;
                 g3n1.IsVisible = false;
                 g3n2.IsVisible = false;
@@ -170,7 +170,7 @@ namespace ObservAsst
                 g2g3.IsVisible = false;
                 g2g4.IsVisible = false;
                 g2g5.IsVisible = false;
-                g2g0.IsVisible = false;
+                g2n0.IsVisible = false;
                 g2nh.IsVisible = false;
                 g2n1.IsVisible = false;
                 g2n2.IsVisible = false;
@@ -231,7 +231,7 @@ namespace ObservAsst
                 g1g3.IsVisible = false;
                 g1g4.IsVisible = false;
                 g1g5.IsVisible = false;
-                g1g0.IsVisible = false;
+                g1n0.IsVisible = false;
                 g1nh.IsVisible = false;
                 g1n1.IsVisible = false;
                 g1n2.IsVisible = false;

@@ -43,14 +43,14 @@ namespace ObservAsst.Droid
 		}
 
 		/// <summary>
-		/// Lists the children of a OneDrive folder as names relative to dir1. Also overwrites the
-		/// shared filesFolders field, which OneDriveGetChildren uses too.
+		/// Lists the children of a OneDrive folder as names relative to dir1. The list is its own,
+		/// as OneDriveGetChildren may be listing another folder on another thread.
 		/// </summary>
 		public string[] ExtractOneDriveFiles(string dir1)
 		{
 			OneDrive onedrive = DroidProfile.ThisOneDrive;
 
-				filesFolders = onedrive.GetChildren(dir1);
+				IList<CloudMetaData> filesFolders = onedrive.GetChildren(dir1);
 			int z = 0;
 			foreach (CloudMetaData md in filesFolders)
 			{
@@ -306,7 +306,7 @@ namespace ObservAsst.Droid
 			int gid = 0;
 			int x2020 = 0;
 			// a file beginning FromDroid NewGame37762020_27_03_23.txt will be a New Game
-			if ((f.Substring(0, 17) == "FromDroid NewGame"))
+			if (f.StartsWith("FromDroid NewGame"))
 			{
 				x2020 = f.IndexOf(".txt");
 				if (x2020 < 0)
@@ -321,7 +321,7 @@ namespace ObservAsst.Droid
 			else
 			{
 				// The "FromDroid Game" prefix is 14 characters.
-				if ((f.Substring(0, 14) == "FromDroid Game")) // it is a file beginning with FromDroid Game
+				if (f.StartsWith("FromDroid Game")) // it is a file beginning with FromDroid Game
 				{
 					x2020 = f.IndexOf(".txt");
 					if (x2020 < 0)
@@ -618,9 +618,7 @@ namespace ObservAsst.Droid
 						// change status in current viewmodel of this game
 						for (var i = 0; i < Profile.ThisNie; i++)
 						{
-							// This compares with Profile.ThisGame, not with the game being
-							// exported in this pass.
-							if (Profile.ThisGame == Profile.ie[i].GameId)
+							if (Profile.cxx[icx].GameId == Profile.ie[i].GameId)
 							{
 								Profile.ie[i].GameStatus = "Exported, Ready for Windows";
 								Profile.ie[i].GameColour = "Gray";
@@ -641,8 +639,8 @@ namespace ObservAsst.Droid
 
 		/// <summary>
 		/// Appends line a plus CRLF to ObservationIndex.txt in the OneDrive Import folder. If the
-		/// download fails, for example because the file does not exist yet, the file starts fresh
-		/// with just this line.
+		/// file does not exist yet, it starts fresh with just this line; any other failure to read
+		/// it is thrown, so the index is not overwritten.
 		/// </summary>
 		public void AddObservationIndexRecordToOneDrive(string a, OneDrive onedrive)
 		{
@@ -654,11 +652,12 @@ namespace ObservAsst.Droid
 			string b = "";
 			try
 			{
-				 b = new System.IO.StreamReader(
-				onedrive.Download(path1 + "/ObservationIndex.txt")).ReadToEnd();
+				using (var reader = new System.IO.StreamReader(
+				onedrive.Download(path1 + "/ObservationIndex.txt"))) b = reader.ReadToEnd();
 			}
 			catch (Exception e)
 			{
+				if (onedrive.Exists(path1 + "/ObservationIndex.txt")) throw;
 			}
 
 			string newStatusContent = b + a + sCrLf;
@@ -690,7 +689,8 @@ namespace ObservAsst.Droid
 					filesFolders = onedrive.GetChildren(pathE);
 					foreach (CloudMetaData md in filesFolders)
 					{
-						var s = new System.IO.StreamReader(onedrive.Download(md.Path)).ReadToEnd();
+						string s;
+						using (var reader = new System.IO.StreamReader(onedrive.Download(md.Path))) s = reader.ReadToEnd();
 						WriteTextFile(Profile.ThisDirectoryExport, md.Name, s);
 					}
 					// Only reached on success; after an error the background marker stays set.

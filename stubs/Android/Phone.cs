@@ -135,7 +135,7 @@ namespace Xamarin.Forms.Platform.Android
                 try { work(); }
                 finally { done.Set(); }
             });
-            done.Wait();
+            while (!done.Wait(100) && crash == null) { } // work posted after a crash never runs
             if (crash != null)
                 throw new InvalidOperationException("The app has closed", crash);
         }
@@ -350,6 +350,7 @@ namespace Xamarin.Forms.Platform.Android
             {
                 var page = modals.Last();
                 modals.RemoveAt(modals.Count - 1);
+                page.SendDisappearing();
                 return Task.FromResult(page);
             }
 

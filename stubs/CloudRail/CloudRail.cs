@@ -61,6 +61,8 @@ namespace Com.Cloudrail.SI.Services
 
         public Stream Download(string filePath) => new MemoryStream(File.ReadAllBytes(Local(filePath)));
 
+        public bool Exists(string path) => File.Exists(Local(path)) || Directory.Exists(Local(path));
+
         public void Delete(string path)
         {
             string local = Local(path);

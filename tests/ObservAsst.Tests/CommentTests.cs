@@ -115,7 +115,8 @@ namespace ObservAsst.Tests
             Comment(phone, "Alex Field", "BtnQ2", "BtnGood", 0);
             // Updated from the game's list and from View Comments, each keeps its own group.
             phone.Pick("CommList", "Note on positioning");
-            phone.Do("set XComment Note on position", "set CPeriod 2", "tap btnUpdate");
+            Assert.Contains("alert: Error: Invalid Quarter", phone.Do("set CPeriod", "tap btnUpdate"));
+            phone.Do("answer Ok", "set XComment Note on position", "set CPeriod 2", "tap btnUpdate");
             phone.Pick("UmpList", "Alex Field");
             phone.Do("tap BtnView", "set chkInt on");
             phone.Pick("CommList", "Good decision making");

@@ -30,11 +30,17 @@ namespace ObservAsst.Tests
             Assert.Contains("lblTitle Label \"2026-12-19 - 14:10 \nU18 Boys : North Town V East Vale\nat Town Park\"", phone.Screen);
             Assert.Contains("Boundary {Navy} | Bob O'Bound {Black}", phone.Screen);
             Assert.Equal(4, phone.Screen.Split('\n').Count(l => l.Contains("{Navy} | ") && l.Contains("{Red}")));
-            phone.Do("tap btnStart", "tap lblAAG", "tap btnStart", "tap btnClose");
+            // A comment holding a ';' and a goal removed below zero are read back.
+            phone.Pick("UmpList", "Alex Field");
+            phone.Do("tap BtnQ1", "tap BtnGood", "pick PCommList 0", "set XComment Good; keep it up", "tap BtnSave", "wait 0.7");
+            phone.Do("tap btnStart", "tap lblAAG", "tap lblXXX", "tap lblHAG", "tap btnStart", "tap btnClose");
             phone.Restart();
             phone.Pick("GameList1", "North Town");
             Assert.Contains("lblAG Label \"1\"", phone.Screen);
             Assert.Contains("lblAP Label \"6\"", phone.Screen);
+            Assert.Contains("lblHP Label \"-6\"", phone.Screen);
+            phone.Pick("UmpList", "Alex Field");
+            Assert.Contains("| Good; keep it up", phone.Do("tap BtnCancel", "wait 0.7"));
             Assert.Contains("lblQtr Label \"Q1 Ended\"", phone.Screen);
             Assert.Contains("btnStart Button \"For Next Q\"", phone.Screen);
         }

@@ -22,6 +22,14 @@ namespace ObservAsst.Tests
             phone.Restart();
             Assert.Contains("North Town V East Vale", phone.Screen);
             Assert.DoesNotContain("alert:", phone.Screen);
+            // Storage that can't be written leaves only Restart.
+            string litmus = Path.Combine(phone.Observations, "LitmusTest.txt");
+            File.Delete(litmus);
+            Directory.CreateDirectory(litmus);
+            phone.Restart();
+            Assert.Contains("alert: Alert: First Accept Permissions - Then Restart", phone.Screen);
+            Assert.DoesNotContain("btnImpExp", phone.Screen);
+            Assert.DoesNotContain("PhoneB1", phone.Screen);
         }
 
         [Fact]
@@ -90,6 +98,13 @@ namespace ObservAsst.Tests
             var screen = phone.Do("tap BtnPhone1");
             Assert.Contains("sheet: Phone Bob O'Bound on 9555 1234 ? [Yes] [No]", screen);
             Assert.Contains("intent: android.intent.action.CALL tel: 9555 1234", phone.Do("answer Yes"));
+            // An umpires file that can't be read lists nobody, not the metadata's lines.
+            string umpires = Path.Combine(phone.Observations, "Export", "ToDroid Umpires.txt");
+            File.Delete(umpires);
+            Directory.CreateDirectory(umpires);
+            phone.Restart();
+            phone.Do("answer Ok", "tap PhoneB1");
+            Assert.DoesNotContain("  0: ", phone.Screen);
         }
 
         [Fact]
@@ -99,18 +114,23 @@ namespace ObservAsst.Tests
             phone.Import();
             phone.Do("tap AddGameB1", "tap BtnCancel", "wait 1.2");
             Assert.Empty(phone.Files(Path.Combine(phone.Observations, "Import")));
-            var screen = phone.Do("tap AddGameB1", "set XDate 2026-12-27", "set XTime 15.45", "set XGrade U16 Girls",
+            Assert.Contains("alert: Alert: Invalid time given 'hh.mm'", phone.Do("tap AddGameB1", "set XTime 3.45", "tap BtnAdd"));
+            var screen = phone.Do("answer OK", "set XDate 2026-12-27", "set XTime 15.45", "set XGrade U16 Girls",
                 "set XHome Red Hill", "set XAway Blue Lake", "set XGround Lake Park", "tap BtnAdd", "wait 1.2");
             Assert.Contains("2026-12-27 15.45 - Red Hill V Blue Lake - U16 Girls at Lake Park", screen);
             Assert.Equal(new[] { "FrPh NewG 2026-12-27 15.45 00000001 #U16 Girls# #Red Hill# V #Blue Lake# at #Lake Park#.txt" },
                 phone.Files(Path.Combine(phone.Observations, "Import")));
+            // After a Refresh the next game still takes the next number.
+            phone.Do("tap RefreshB2", "tap AddGameB1", "set XDate 2026-12-28", "set XTime 10.00", "tap BtnAdd", "wait 1.2");
+            Assert.Contains("FrPh NewG 2026-12-28 10.00 00000002 ## ## V ## at ##.txt", phone.Files(Path.Combine(phone.Observations, "Import")));
         }
 
         [Fact]
         public void SettingsSaveStandAloneAndFactoryReset()
         {
             var phone = new PhoneSession();
-            phone.Do("answer Ok", "tap SettingsB1", "set XLeague Club Games", "set XLength 15", "tap SaveB1", "wait 1.2");
+            Assert.Contains("alert: Error: Invalid number given", phone.Do("answer Ok", "tap SettingsB1", "set XLength", "tap SaveB1"));
+            phone.Do("answer Ok", "set XLeague Club Games", "set XLength 15", "tap SaveB1", "wait 1.2");
             string metadata = File.ReadAllText(Path.Combine(phone.Observations, "Export", "ToDroid Metadata.txt"));
             Assert.Contains("'Quarter','Q','4','Umpire','Club Games','','Standalone Version','15'", metadata);
             Assert.Contains("lblLeague Label \"Club Games\"", phone.Do("tap RefreshB2"));
