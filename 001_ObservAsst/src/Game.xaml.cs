@@ -235,6 +235,8 @@ namespace ObservAsst
                 Profile.ThisRestart = "N";
                 Profile.ThisPeriod = 0;
                 Profile.ThisQRunning = "N";
+                // No countdown has run yet, whatever the file or the last game left.
+                Profile.ThisTimeStopped = false;
             }
             // When a running period is restored, the tick timers start again at once rather than
             // waiting for a press.

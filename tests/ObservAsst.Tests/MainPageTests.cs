@@ -118,6 +118,8 @@ namespace ObservAsst.Tests
             var screen = phone.Do("answer OK", "set XDate 2026-12-27", "set XTime 15.45", "set XGrade U16 Girls",
                 "set XHome Red Hill", "set XAway Blue Lake", "set XGround Lake Park", "tap BtnAdd", "wait 1.2");
             Assert.Contains("2026-12-27 15.45 - Red Hill V Blue Lake - U16 Girls at Lake Park", screen);
+            phone.Pick("GameList1", "Red Hill");
+            Assert.Contains("btnTimeon Button \"Time Off\"", phone.Do("tap btnTimeon", "tap btnClose", "wait 1.2"));
             Assert.Equal(new[] { "FrPh NewG 2026-12-27 15.45 00000001 #U16 Girls# #Red Hill# V #Blue Lake# at #Lake Park#.txt" },
                 phone.Files(Path.Combine(phone.Observations, "Import")));
             // After a Refresh the next game still takes the next number.
