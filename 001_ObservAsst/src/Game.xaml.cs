@@ -137,6 +137,12 @@ namespace ObservAsst
                 Profile.ThisPeriod = 0;
                 Profile.ThisQRunning = "N";
             }
+            // New people (negative ids) follow the listed ones in cu; those of the game opened
+            // before are dropped, so each game's new people are listed once.
+            while (Profile.ThisNum > 0 && Profile.cu[Profile.ThisNum - 1].UmpId < 0)
+            {
+                Profile.ThisNum--;
+            }
             for (int i = 0; i < Profile.ThisNcnu; i++)
             {
                 Profile.cu[Profile.ThisNum++] = Profile.cnu[i];

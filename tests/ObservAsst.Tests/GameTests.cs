@@ -124,6 +124,12 @@ namespace ObservAsst.Tests
             screen = phone.Do("answer Ok", "set UN Sam New", "tap BtnAdd", "wait 0.7");
             Assert.Contains("Boundary {Navy} | Sam New {Black}", screen);
             Assert.Contains("'1001','-1','Sam New','Boundary','b','Senior'", Observations(phone));
+            // Reopened, the game lists its new person once among the people to phone.
+            phone.Do("tap btnClose", "wait 0.5");
+            phone.Pick("GameList1", "North Town");
+            phone.Do("tap btnClose", "wait 0.5", "tap PhoneB1");
+            Assert.Single(phone.Screen.Split('\n'), l => l.Contains(": Sam New"));
+            Assert.DoesNotContain(phone.Screen.Split('\n'), l => l.EndsWith(": "));
         }
 
         [Fact]
