@@ -242,7 +242,8 @@ namespace ObservAsst
                     };
                     // The new id was just taken from ThisNewUmpI, so a matching pending delete is
                     // only found if that id was reused; otherwise a delete for the current umpire
-                    // is queued.
+                    // is queued, unless its pending add was repointed above.
+                    int repointed = found;
                     found = 0;
                     for (var i = 0; i < Profile.ThisNcdu; i++)
                     {
@@ -257,7 +258,7 @@ namespace ObservAsst
                             break;
                         }
                     };
-                    if (found == 0)
+                    if (found == 0 && repointed == 0)
                     {
                         Profile.cdu[Profile.ThisNcdu] = new NewDelUmp
                         {

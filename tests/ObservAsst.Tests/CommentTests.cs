@@ -73,7 +73,7 @@ namespace ObservAsst.Tests
             phone.Do("answer ok", "wait 1.2");
             string saved = GameTests.Observations(phone);
             Assert.Contains("New Umpires\r\n1\r\n'-1','Nora New','0499 000 111','','nora@example.com'", saved);
-            Assert.Contains("Umpires Removed\r\n2\r\n'101'\r\n'105'", saved);
+            Assert.Contains("Umpires Removed\r\n1\r\n'101'\r\n", saved);
             Assert.Contains("'1','1001','-1','0','00:00','Good','g','1','Positioning','Good positioning'", saved);
         }
 
