@@ -292,7 +292,7 @@ namespace ObservAsst
             canvas.DrawText(score_scale.ToString(), wide - 200, 75, paint);
             canvas.DrawText(score_scale.ToString(), wide - 200, high - 40, paint);
             long oldx = 0;
-            int oldy = (int)(high / 2);
+            int oldy = high / 2;
             for (int idy = 0; idy < Profile.numwm; idy++)
             {
                 //  X = ( core axis X) /total time
@@ -304,7 +304,7 @@ namespace ObservAsst
                 // unchanged.
                 if (Profile.wm[idy].wtype == "q") //draw only quarter line
                 {
-                    canvas.DrawLine((int)XScale, 0, (int)XScale, high, paintr);
+                    canvas.DrawLine(XScale, 0, XScale, high, paintr);
                 }
                 else
                 {

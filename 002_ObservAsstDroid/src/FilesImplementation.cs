@@ -711,7 +711,7 @@ namespace ObservAsst.Droid
 			// Does nothing unless the shared context is an Activity.
 			if (context.GetSystemService("input_method") is InputMethodManager imm && context is Activity activity)
 			{
-				IBinder windowToken = (context as Activity).CurrentFocus?.WindowToken;
+				IBinder windowToken = activity.CurrentFocus?.WindowToken;
 				imm.HideSoftInputFromWindow(windowToken, 0);
 				activity.Window.DecorView.ClearFocus();
 			}
