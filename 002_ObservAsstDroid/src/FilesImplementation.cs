@@ -737,12 +737,12 @@ namespace ObservAsst.Droid
 		{
 			int i;
 			string b;
-			string sClipBoard = "N";
+			string quoteyes = "N";
 			na = -1;
 			b = a;
 			for (i = 0; i < b.Length; i++)
 			{
-				if (sClipBoard == "Y")
+				if (quoteyes == "Y")
 				{ var d = b.Substring(i);
 					if (d.Length > 2)
 					{ 
@@ -755,7 +755,7 @@ namespace ObservAsst.Droid
 					}
 					else if (b.Substring(i, 1) == "'")
 					{
-						sClipBoard = "N";
+						quoteyes = "N";
 					}
 					else
 					{
@@ -770,7 +770,7 @@ namespace ObservAsst.Droid
 						na = 4;
 					}
 					ar[na] = "";
-					sClipBoard = "Y";
+					quoteyes = "Y";
 				}
 			}
 		}
