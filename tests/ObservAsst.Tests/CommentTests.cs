@@ -2,7 +2,7 @@ using Xunit;
 
 namespace ObservAsst.Tests
 {
-    // Jobs 21 to 26: comments on an umpire, goal umpire links, identification, substitutes,
+    // Comments on an umpire, goal umpire links, identification, substitutes,
     // viewing, totals and editing comments.
     public class CommentTests
     {

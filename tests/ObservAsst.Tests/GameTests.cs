@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ObservAsst.Tests
 {
-    // Jobs 13 to 20: the Game page, its clock, score, Scores page, umpires and saving.
+    // The Game page, its clock, score, Scores page, umpires and saving.
     public class GameTests
     {
         const string Observed = "FrPh Game 2026-12-19 14.10 00001001 #U18 Boys# #North Town# V #East Vale# at #Town Park#.txt";

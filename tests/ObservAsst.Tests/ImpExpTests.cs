@@ -3,7 +3,7 @@ using Xunit;
 
 namespace ObservAsst.Tests
 {
-    // Jobs 9 to 12: the Import / Export page.
+    // The Import / Export page.
     public class ImpExpTests
     {
         static string OneDriveFolder(PhoneSession phone, string folder) => Path.Combine(phone.OneDrive, "Documents", "Observations", folder);

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObservAsst.Tests
 {
-    // Jobs 1 to 8: the main page, Profile, Phone, Add Game and Settings.
+    // The main page, Profile, Phone, Add Game and Settings.
     public class MainPageTests
     {
         [Fact]

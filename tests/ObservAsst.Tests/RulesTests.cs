@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObservAsst.Tests
 {
-    // The rules the jobs rest on: file names, quoted records and phone numbers.
+    // The rules the pages rest on: file names, quoted records and phone numbers.
     public class RulesTests
     {
         [Theory]
